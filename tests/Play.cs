@@ -41,15 +41,13 @@ public abstract class Play : IDisposable
         Do("wait 1");
     }
 
-    // 进入第 n 关；layout 不为空时先用示例的方法搭出 "n Test"，并在存档里解锁前面的关卡
+    // 进入第 n 关；layout 不为空时先用示例的方法搭出 "n Test"；存档里解锁前面的关卡
     protected Transform Enter(int n, string layout = null)
     {
         if (layout != null)
-        {
             game.AddLevel(n + " Test", layout);
-            Directory.CreateDirectory(data);
-            File.WriteAllLines(Path.Combine(data, "Save.txt"), Enumerable.Range(1, 9).Select(i => i + (i < n ? " 1 1 1" : " 0 0 0")));
-        }
+        Directory.CreateDirectory(data);
+        File.WriteAllLines(Path.Combine(data, "Save.txt"), Enumerable.Range(1, 9).Select(i => i + (i < n ? " 1 1 1" : " 0 0 0")));
         Do("press StartToChoose", "press level" + ((n + 2) / 3), "press " + LevelButtons[n - 1]);
         return Level;
     }
