@@ -102,6 +102,7 @@ public class ScenesControl : MonoBehaviour
             if (transform.GetChild(i).name.Contains((index + 1).ToString()))
             {
                 transform.GetChild(i).gameObject.SetActive(true);
+                UIController.GetComponent<UIControl>().currentScene = transform.GetChild(i);   //UIControl 随之切换到下一关
             }
 
         }
