@@ -4,7 +4,7 @@ public class CameraControl : MonoBehaviour
 {
     public bool auto = false;       //菜单界面自动旋转
     public bool isPause = false;    //暂停或结算时不可拖动
-    public float autoSpeed = 6f;
+    private float autoSpeed = 6f;  //自动旋转速度（度每秒）
 
     // Update is called once per frame
     void Update()

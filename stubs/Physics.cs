@@ -19,7 +19,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
         public Transform transform => collider.transform;
     }
 
@@ -95,7 +94,7 @@ namespace UnityEngine
                 if (t >= 0 && t <= maxDistance && t < best)
                 {
                     best = t;
-                    hit = new RaycastHit { collider = c, distance = t };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return hit.collider != null;

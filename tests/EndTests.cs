@@ -54,6 +54,17 @@ public class EndTests : Play
     }
 
     [Fact]
+    public void TakenGeneralLoses()
+    {
+        Enter(1);
+        Move(2, 9, 1, 9);
+        Do("wait 7");
+        Assert.False(Over.chessJ.gameObject.activeSelf);
+        Assert.Equal(new[] { "starDim", "starDim", "starDim", "failed" }, Enumerable.Range(0, 4).Select(i => Sprite(Panel(i))));
+        Assert.True(Over.back.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void TargetShowsAndHidesTheHint()
     {
         Enter(1);
