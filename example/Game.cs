@@ -108,13 +108,13 @@ public class Game
         }
         Btn(ui.scrollOpen, "LevelChooseBack", true, ui.LevelChooseBack);
 
-        ui.settingMask = Img(canvas, "settingMask", "mask", false);
-        ui.settingPanel = Obj("settingPanel", canvas, false);
+        ui.settingMask = Img(ui.choose, "settingMask", "mask", false);
+        ui.settingPanel = Obj("settingPanel", ui.choose, false);
         Btn(ui.settingPanel, "ModelPanel", true, ui.ModelPanel);
         Btn(ui.settingPanel, "TipsPanel", true, ui.TipsPanel);
         ui.music = Btn(ui.settingPanel, "ChangeSound", true, ui.ChangeSound);
         ui.music.GetComponent<Image>().sprite = ui.musicOn;
-        ui.settingBackBtn = Btn(canvas, "ShutDownSettingPanel", false, ui.ShutDownSettingPanel).transform;
+        ui.settingBackBtn = Btn(ui.choose, "ShutDownSettingPanel", false, ui.ShutDownSettingPanel).transform;
 
         ui.tips = Obj("Tips", canvas, false);
         ui.Rules = Obj("Rules", ui.tips);
@@ -309,7 +309,7 @@ public class Game
             .Select(o => o.name + "=" + o.GetComponent<Image>().sprite.name)));
         if (modelScene.gameObject.activeInHierarchy)
             sb.AppendLine("models: " + string.Join(", ", shown.Where(o => o.transform.parent == modelControl.blue).Select(o => o.name))
-                + "; front: " + modelControl.currentModel?.name);
+                + "; front: " + modelControl.currentModel?.name + ", turned to " + modelControl.currentModel?.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture));
         Transform level = Enumerable.Range(0, scenes.childCount).Select(scenes.GetChild).FirstOrDefault(t => t.gameObject.activeInHierarchy);
         if (level == null)
             return sb.ToString();
