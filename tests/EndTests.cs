@@ -32,7 +32,7 @@ public class EndTests : Play
         Assert.True(Level.GetComponent<AudioSource>().enabled);
         Do("press Back");
         Assert.True(game.ui.choose.gameObject.activeSelf);
-        Assert.Equal("1 1 1 1", Save()[0].Trim('\uFEFF'));
+        Assert.Equal("1 1 1 1", Save()[0]);
         Assert.True(game.levelRecord.levels[1].GetComponent<UnityEngine.UI.Button>().enabled);
         Assert.False(game.levelRecord.levels[1].Find("Mask").gameObject.activeSelf);
         Assert.True(game.levelRecord.nextButtons[0].gameObject.activeSelf);
@@ -49,7 +49,7 @@ public class EndTests : Play
         Assert.Equal(new[] { "starDim", "starDim", "starDim", "failed" }, Enumerable.Range(0, 4).Select(i => Sprite(Panel(i))));
         Assert.Equal(0, game.levelRecord.record[0, 0]);
         Do("press Back");
-        Assert.Equal("1 0 0 0", Save()[0].Trim('\uFEFF'));
+        Assert.Equal("1 0 0 0", Save()[0]);
         Assert.False(game.levelRecord.levels[1].GetComponent<UnityEngine.UI.Button>().enabled);
     }
 
@@ -174,7 +174,7 @@ public class EndTests : Play
     public void SaveFileIsMadeOnFirstStartAndReadBackAtTheNext()
     {
         Do("press StartToChoose");
-        Assert.Equal(Enumerable.Range(1, 9).Select(i => i + " 0 0 0"), Save().Select(l => l.Trim('\uFEFF')));
+        Assert.Equal(Enumerable.Range(1, 9).Select(i => i + " 0 0 0"), Save());
         File.WriteAllLines(Path.Combine(data, "Save.txt"), Enumerable.Range(1, 9).Select(i => i + (i == 2 ? " 1 1 1" : " 0 0 0")));
         game = Game.Build();
         Do("press StartToChoose");
