@@ -296,7 +296,7 @@ public class Game
         }
     }
 
-    // 玩家看到的：激活的按钮与开关、显示的图片、模型、当前关卡的棋盘
+    // 玩家看到的：激活的按钮与开关、显示的图片、相机支架的转角、模型、当前关卡的棋盘
     public string Show()
     {
         var sb = new StringBuilder();
@@ -307,6 +307,7 @@ public class Game
             .Select(o => o.name + (o.GetComponent<Toggle>().isOn ? "(on)" : ""))));
         sb.AppendLine("images: " + string.Join(" ", shown.Where(o => o.GetComponent<Image>()?.sprite != null)
             .Select(o => o.name + "=" + o.GetComponent<Image>().sprite.name)));
+        sb.AppendLine("camera turned to " + center.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture));
         if (modelScene.gameObject.activeInHierarchy)
             sb.AppendLine("models: " + string.Join(", ", shown.Where(o => o.transform.parent == modelControl.blue).Select(o => o.name))
                 + "; front: " + modelControl.currentModel?.name + ", turned to " + modelControl.currentModel?.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture));
