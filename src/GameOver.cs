@@ -228,6 +228,9 @@ public class GameOver : MonoBehaviour
         
         if(!chessJ.gameObject.activeInHierarchy)
         {
+            over = true;
+            chessTotalControl.GetComponent<ChessTotalControl>().isPause = center.GetComponent<CameraControl>().isPause = true;
+
             StartCoroutine(ShowStars());
             return;
         }
@@ -275,6 +278,9 @@ public class GameOver : MonoBehaviour
 
         if(chessJ != null && !chessJ.gameObject.activeInHierarchy)
         {
+            over = true;
+            chessTotalControl.GetComponent<ChessTotalControl>().isPause = center.GetComponent<CameraControl>().isPause = true;
+
             StartCoroutine(ShowStars());
             return;
         }
@@ -325,6 +331,9 @@ public class GameOver : MonoBehaviour
 
         if(chessJ != null && !chessJ.gameObject.activeInHierarchy)
         {
+            over = true;
+            chessTotalControl.GetComponent<ChessTotalControl>().isPause = center.GetComponent<CameraControl>().isPause = true;
+
             StartCoroutine(ShowStars());
             return;
         }
@@ -393,6 +402,9 @@ public class GameOver : MonoBehaviour
 
         if(chessJ != null && !chessJ.gameObject.activeInHierarchy)
         {
+            over = true;
+            chessTotalControl.GetComponent<ChessTotalControl>().isPause = center.GetComponent<CameraControl>().isPause = true;
+
             StartCoroutine(ShowStars());
             return;
         }

@@ -27,6 +27,7 @@ public class LevelRecord : MonoBehaviour
         for(int i = 1; i <= 9; i++)
         {
             string[] arr = Regex.Split(FileRead(Application.persistentDataPath, "/Save.txt", i), "\\s+", RegexOptions.IgnoreCase);
+            if(arr.Length < 4) continue;        //存档缺行时当作未通关
             record[Convert.ToInt32(arr[0]) - 1, 0] = Convert.ToInt32(arr[1]);
             record[Convert.ToInt32(arr[0]) - 1, 1] = Convert.ToInt32(arr[2]);
             record[Convert.ToInt32(arr[0]) - 1, 2] = Convert.ToInt32(arr[3]);
@@ -76,6 +77,7 @@ public class LevelRecord : MonoBehaviour
     public static void FileWrite(string path, string name, int line, string data)
     {
         string[] arr = System.IO.File.ReadAllLines(path + name, System.Text.Encoding.UTF8);
+        if(arr.Length < line) Array.Resize(ref arr, line);
 
         for(int i = 0; i < arr.Length; i++)
         {

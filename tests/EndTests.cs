@@ -60,6 +60,8 @@ public class EndTests : Play
         Move(2, 9, 1, 9);
         Do("wait 7");
         Assert.False(Over.chessJ.gameObject.activeSelf);
+        Assert.True(Over.over);
+        Assert.True(Total.isPause);
         Assert.Equal(new[] { "starDim", "starDim", "starDim", "failed" }, Enumerable.Range(0, 4).Select(i => Sprite(Panel(i))));
         Assert.True(Over.back.gameObject.activeSelf);
     }
@@ -181,5 +183,16 @@ public class EndTests : Play
         Assert.Equal(1, game.levelRecord.record[1, 2]);
         Assert.True(game.levelRecord.levels[2].GetComponent<UnityEngine.UI.Button>().enabled);
         Assert.False(game.levelRecord.levels[1].GetComponent<UnityEngine.UI.Button>().enabled);
+
+        // 截断的存档：缺的行当作未通关，第一关照样打开，新的三星照样写回
+        File.WriteAllLines(Path.Combine(data, "Save.txt"), new[] { "1 1 1 1", "2 1 1 1", "3 1 1 1" });
+        game = Game.Build();
+        game.AddLevel("4 Test", "B2 0 0, R7 0 5, o 9 9");
+        Do("press StartToChoose", "press level2");
+        Assert.False(game.levelRecord.levels[0].Find("Mask").gameObject.activeSelf);
+        Do("press Forth");
+        Move(0, 0, 0, 5);
+        Do("wait 4", "press Back");
+        Assert.Equal("4 1 1 1", Save()[3]);
     }
 }
