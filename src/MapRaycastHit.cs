@@ -76,9 +76,6 @@ public class MapRaycastHit : MonoBehaviour
         if (Physics.Raycast(rayT, out hitT, Mathf.Infinity, 1 << LayerMask.NameToLayer("Water"))
          && hitT.collider.transform == transform && Input.GetKeyDown(KeyCode.Mouse0))      //强制从下方点击靠前端小方块，可触发点击方法
         {
-            int x = System.Convert.ToInt32((transform.position.x + 45f) / 10f);
-            int z = System.Convert.ToInt32((transform.position.z + 45f) / 10f);
-            
             if(transform.GetComponent<Outline>().enabled)
                 canMove = true;
         }

@@ -171,7 +171,7 @@ public class ChessControl : MonoBehaviour
             foreach (var p in pos)
             {
                 map.Find(p).GetComponent<Outline>().enabled = true;
-                    if (this.gameObject.layer.ToString() == "6") {
+                if (gameObject.layer == 6) {
                     map.Find(p).GetComponent<Outline>().OutlineColor = red;
                 } else {
                     map.Find(p).GetComponent<Outline>().OutlineColor = blue;
@@ -249,13 +249,13 @@ public class ChessControl : MonoBehaviour
                     int j = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
                     if (j == 2 && gameObject.layer == 6 || j == 3 && gameObject.layer == 7 || j == 1 && gameObject.layer == 6)
                     {
-                        break; ;
+                        break;
                     }
                     else if (j == 2 && gameObject.layer == 7 || j == 3 && gameObject.layer == 6 || j == 1)
                     {
 
                         pos.Add(Convert.ToInt32(x).ToString() + " " + Convert.ToInt32(transform.position.z).ToString());
-                        break; ;
+                        break;
                     }
                     else if (j == 0)
                     {
@@ -275,13 +275,13 @@ public class ChessControl : MonoBehaviour
                     int j = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
                     if (j == 2 && gameObject.layer == 6 || j == 3 && gameObject.layer == 7 || j == 1 && gameObject.layer == 6)
                     {
-                        break; ;
+                        break;
                     }
                     else if (j == 2 && gameObject.layer == 7 || j == 3 && gameObject.layer == 6 || j == 1)
                     {
 
                         pos.Add(Convert.ToInt32(this.transform.position.x).ToString() + " " + Convert.ToInt32(z).ToString());
-                        break; ;
+                        break;
                     }
                     else if (j == 0)
                     {
@@ -489,7 +489,6 @@ public class ChessControl : MonoBehaviour
   
             foreach (var p in pos)
             {
-                string[] splits = Regex.Split(p, @"\s+", RegexOptions.IgnoreCase);
                 List<Transform> temp = totalControl.GetComponent<ChessTotalControl>().mapCells;
                 for (int i = 0; i < totalControl.GetComponent<ChessTotalControl>().mapCells.Count; ++i)
                 {
