@@ -107,22 +107,22 @@ public class GameOver : MonoBehaviour
 
     public void Target()                 //显示提示
     {
-        bool p;
+        bool show;
 
         if(target.GetChild(0).gameObject.activeInHierarchy)
         {
             target.GetComponent<Image>().sprite = targetOff;
-            p = false;
+            show = false;
         }
         else
         {
             target.GetComponent<Image>().sprite = targetOn;
-            p = true;
+            show = true;
         }
         
         for(int i = 0; i < target.childCount - 1; i++)
         {
-            target.GetChild(i).gameObject.SetActive(p);
+            target.GetChild(i).gameObject.SetActive(show);
         }
     }
 
@@ -338,30 +338,30 @@ public class GameOver : MonoBehaviour
             return;
         }
 
-        bool p = true;
+        bool enemiesTaken = true;
 
         for(int i = 0; i < transform.Find("Enemies").childCount; i++)
         {
             if(transform.Find("Enemies").GetChild(i).gameObject.activeInHierarchy)
             {
-                p = false;
+                enemiesTaken = false;
                 break;
             }
         }
 
-        int e = 10;
+        int chessLeft = 10;
 
         for(int i = 0; i < transform.Find("Chess").childCount; i++)
         {
             if(!transform.Find("Chess").GetChild(i).gameObject.activeInHierarchy)
-                e--;
+                chessLeft--;
         }
 
-        if(p)
+        if(enemiesTaken)
         {
             star1 = 1;
 
-            if(e >= 9)          //存在一个棋子不属于玩家
+            if(chessLeft >= 9)          //存在一个棋子不属于玩家
                 star2 = 1;
 
             if(chessTotalControl.GetComponent<ChessTotalControl>().moveCount <= 17)

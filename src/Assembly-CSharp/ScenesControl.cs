@@ -39,21 +39,21 @@ public class ScenesControl : MonoBehaviour
         center.rotation = new Quaternion(0, 0, 0, 0);
 
         GetCurrentScene();
-        string m_ObjectName = currentScene.name;
+        string sceneName = currentScene.name;
 
 
         //在当前位置加载未加载的初始预制体
         foreach (Transform e in originScenes)
         {
-            if (e.name == m_ObjectName)
+            if (e.name == sceneName)
             {
                 Instantiate(e, transform);
 
             }
         }
 
-        Transform e1 = transform.Find(currentScene.name + "(Clone)");
-        for (int i = 0; i < e1.childCount; i++)
+        Transform clone = transform.Find(currentScene.name + "(Clone)");
+        for (int i = 0; i < clone.childCount; i++)
         {
 
             //去除计时器
@@ -71,7 +71,7 @@ public class ScenesControl : MonoBehaviour
                 }
                 for (int j = 0; j < currentScene.GetChild(i).childCount; j++)
                 {
-                    currentScene.GetChild(i).GetChild(j).position = e1.GetChild(i).GetChild(j).position;
+                    currentScene.GetChild(i).GetChild(j).position = clone.GetChild(i).GetChild(j).position;
                     currentScene.GetChild(i).GetChild(j).gameObject.SetActive(true);
                     if (!currentScene.GetChild(i).name.Contains("Stones"))
                     {
@@ -82,7 +82,7 @@ public class ScenesControl : MonoBehaviour
 
             }
         }
-        Destroy(e1.gameObject);
+        Destroy(clone.gameObject);
     }
 
 

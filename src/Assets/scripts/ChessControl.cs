@@ -220,8 +220,8 @@ public class ChessControl : MonoBehaviour
                 continue;
             }
 
-            int temp = totalControl.GetComponent<ChessTotalControl>().array[j, k];
-            if (temp == 2 && gameObject.layer == 6 || temp == 3 && gameObject.layer == 7 || temp == 1 && gameObject.layer == 6)
+            int cell = totalControl.GetComponent<ChessTotalControl>().array[j, k];
+            if (cell == 2 && gameObject.layer == 6 || cell == 3 && gameObject.layer == 7 || cell == 1 && gameObject.layer == 6)
             {
 
                 pos.Remove(pos[i]);
@@ -246,18 +246,18 @@ public class ChessControl : MonoBehaviour
                 int zIndex = Convert.ToInt32((this.transform.position.z + 45f) / 10f);
                 if (!(xIndex < 0 || xIndex > 9 || zIndex < 0 || zIndex > 9))
                 {
-                    int j = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
-                    if (j == 2 && gameObject.layer == 6 || j == 3 && gameObject.layer == 7 || j == 1 && gameObject.layer == 6)
+                    int cell = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
+                    if (cell == 2 && gameObject.layer == 6 || cell == 3 && gameObject.layer == 7 || cell == 1 && gameObject.layer == 6)
                     {
                         break;
                     }
-                    else if (j == 2 && gameObject.layer == 7 || j == 3 && gameObject.layer == 6 || j == 1)
+                    else if (cell == 2 && gameObject.layer == 7 || cell == 3 && gameObject.layer == 6 || cell == 1)
                     {
 
                         pos.Add(Convert.ToInt32(x).ToString() + " " + Convert.ToInt32(transform.position.z).ToString());
                         break;
                     }
-                    else if (j == 0)
+                    else if (cell == 0)
                     {
                         pos.Add(Convert.ToInt32(x).ToString() + " " + Convert.ToInt32(transform.position.z).ToString());
                     }
@@ -272,18 +272,18 @@ public class ChessControl : MonoBehaviour
 
                 if (!(xIndex < 0 || xIndex > 9 || zIndex < 0 || zIndex > 9))
                 {
-                    int j = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
-                    if (j == 2 && gameObject.layer == 6 || j == 3 && gameObject.layer == 7 || j == 1 && gameObject.layer == 6)
+                    int cell = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
+                    if (cell == 2 && gameObject.layer == 6 || cell == 3 && gameObject.layer == 7 || cell == 1 && gameObject.layer == 6)
                     {
                         break;
                     }
-                    else if (j == 2 && gameObject.layer == 7 || j == 3 && gameObject.layer == 6 || j == 1)
+                    else if (cell == 2 && gameObject.layer == 7 || cell == 3 && gameObject.layer == 6 || cell == 1)
                     {
 
                         pos.Add(Convert.ToInt32(this.transform.position.x).ToString() + " " + Convert.ToInt32(z).ToString());
                         break;
                     }
-                    else if (j == 0)
+                    else if (cell == 0)
                     {
                         pos.Add(Convert.ToInt32(this.transform.position.x).ToString() + " " + Convert.ToInt32(z).ToString());
                     }
@@ -315,12 +315,12 @@ public class ChessControl : MonoBehaviour
 
             if (xIndex <= 9 && xIndex >= 0)
             {
-                int flag = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
-                if (flag == 0)
+                int cell = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
+                if (cell == 0)
                 {
                     pos.Add(Convert.ToInt32(xn).ToString() + " " + Convert.ToInt32(z).ToString());
                 }
-                else if (flag != 0)
+                else if (cell != 0)
                 {
                     while (Mathf.Abs(xn) < 45f)
                     {
@@ -328,12 +328,12 @@ public class ChessControl : MonoBehaviour
                         xIndex = Convert.ToInt32((xn + 45f) / 10f);
                         if (xIndex > 9 || xIndex < 0)
                             break;
-                        flag = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
-                        if (flag == 0)
+                        cell = totalControl.GetComponent<ChessTotalControl>().array[xIndex, zIndex];
+                        if (cell == 0)
                         {
                             pos.Add(Convert.ToInt32(xn).ToString() + " " + Convert.ToInt32(z).ToString());
                         }
-                        else if ((flag == 2 && gameObject.layer == 7) || (flag == 3 && gameObject.layer == 6) || flag == 1)
+                        else if ((cell == 2 && gameObject.layer == 7) || (cell == 3 && gameObject.layer == 6) || cell == 1)
                         {
                             pos.Add(Convert.ToInt32(xn).ToString() + " " + Convert.ToInt32(z).ToString());
                             break;
@@ -347,12 +347,12 @@ public class ChessControl : MonoBehaviour
 
             if (znIndex <= 9 && znIndex >=0)
             {
-                int flag = totalControl.GetComponent<ChessTotalControl>().array[xnIndex, znIndex];
-                if (flag == 0)
+                int cell = totalControl.GetComponent<ChessTotalControl>().array[xnIndex, znIndex];
+                if (cell == 0)
                 {
                     pos.Add(Convert.ToInt32(x).ToString() + " " + Convert.ToInt32(zn).ToString());
                 }
-                else if (flag != 0)
+                else if (cell != 0)
                 {
                     while (Mathf.Abs(zn) < 45f)
                     {
@@ -360,12 +360,12 @@ public class ChessControl : MonoBehaviour
                         znIndex = Convert.ToInt32((zn + 45f) / 10f);
                         if( znIndex > 9 || znIndex < 0 )
                             break;
-                        flag = totalControl.GetComponent<ChessTotalControl>().array[xnIndex, znIndex];
-                        if (flag == 0)
+                        cell = totalControl.GetComponent<ChessTotalControl>().array[xnIndex, znIndex];
+                        if (cell == 0)
                         {
                             pos.Add(Convert.ToInt32(x).ToString() + " " + Convert.ToInt32(zn).ToString());
                         }
-                        else if ((flag == 2 && gameObject.layer == 7) || (flag == 3 && gameObject.layer == 6) || flag == 1)
+                        else if ((cell == 2 && gameObject.layer == 7) || (cell == 3 && gameObject.layer == 6) || cell == 1)
                         {
                             pos.Add(Convert.ToInt32(x).ToString() + " " + Convert.ToInt32(zn).ToString());
                             break;
@@ -489,11 +489,11 @@ public class ChessControl : MonoBehaviour
   
             foreach (var p in pos)
             {
-                List<Transform> temp = totalControl.GetComponent<ChessTotalControl>().mapCells;
+                List<Transform> cells = totalControl.GetComponent<ChessTotalControl>().mapCells;
                 for (int i = 0; i < totalControl.GetComponent<ChessTotalControl>().mapCells.Count; ++i)
                 {
 
-                    if (temp[i].GetComponent<MapRaycastHit>().canMove == true)
+                    if (cells[i].GetComponent<MapRaycastHit>().canMove == true)
                     {
                         chess.gameObject.SetActive(true);
                         chess.GetComponent<Outline>().enabled = false;
@@ -502,8 +502,8 @@ public class ChessControl : MonoBehaviour
                         onClick = false;
                         Locate();
                         move = true;
-                        movePos = temp[i];
-                        movePosObj = temp[i].GetComponent<MapRaycastHit>().objAbove;
+                        movePos = cells[i];
+                        movePosObj = cells[i].GetComponent<MapRaycastHit>().objAbove;
                         posType = movePos.GetComponent<MapRaycastHit>().type;
                         transform.GetComponent<AudioSource>().clip = shift;
                         transform.GetComponent<AudioSource>().Play();
@@ -717,9 +717,9 @@ public class ChessControl : MonoBehaviour
             string[] splits = Regex.Split(pos[i], @"\s+", RegexOptions.IgnoreCase);
             int j = Convert.ToInt32(float.Parse(splits[0]) + 45f) / 10;
             int k = Convert.ToInt32(float.Parse(splits[1]) + 45f) / 10;
-            int temp = totalControl.GetComponent<ChessTotalControl>().array[j, k];
+            int cell = totalControl.GetComponent<ChessTotalControl>().array[j, k];
 
-            if (temp != 3)
+            if (cell != 3)
             {
                 pos.Remove(pos[i]);
                 i = -1;
