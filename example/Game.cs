@@ -326,7 +326,7 @@ public class Game
         }
         sb.AppendLine("  0 1 2 3 4 5 6 7 8 9");
         sb.AppendLine("models floating at: " + string.Join(" ", shown.Where(o => o.name == "model" && o.transform.parent.parent.parent == level)
-            .Select(o => (o.transform.parent.gameObject.layer == 7 ? "B" : "R") + o.transform.parent.name + "=" + o.transform.position.y.ToString("F2", CultureInfo.InvariantCulture))));
+            .Select(o => (o.transform.parent.gameObject.layer == LayerMask.NameToLayer("Blue") ? "B" : "R") + o.transform.parent.name + "=" + o.transform.position.y.ToString("F2", CultureInfo.InvariantCulture))));
         return sb.ToString();
     }
 }
